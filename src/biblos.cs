@@ -95,6 +95,7 @@ namespace galnerel
             catch (System.Exception e)
             {
                 MessageBox.Show ("File operations are not possible. A critical application error has occurred.\r\nYou will need to reinstall the application.\r\n\r\n" + e.Message, "Verses");
+                critical = true;
                 return;
             }
             // Slot 0 is never read from the file. Creating it here means code that touches
@@ -326,7 +327,7 @@ namespace galnerel
                 {
                     tempWordB = "";
                     skip = false;
-                    if (wordArray[j].word == null || assert)
+                    if (wordArray[j] == null || wordArray[j].word == null || assert)
                         break;
                     // Both sides are reduced to lowercase letters. "Lord's" in the query matches
                     // the index word "lords", and "LORD," matches "lord".
