@@ -126,6 +126,7 @@ namespace galnerel
             column = 0;
             row = 0;
             total = 0;
+            currentPos = 360;
             if (GetScrip.mode == 1)
             {
                 parentForm.tbBook.Text = biblos.bookList[selection].bookName;
