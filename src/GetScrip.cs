@@ -201,10 +201,9 @@ namespace galnerel
             this.btnClose.UseVisualStyleBackColor = true;
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
-            // GetScrip: wide and tall enough for 18 rows of ten buttons from (360, 50)
+            // GetScrip: not scaled, as ButtonArray places its grid in pixels; wide and tall enough
+            // for 18 rows of ten buttons from (360, 50)
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(835, 500);
             this.Controls.Add(this.btnClose);
             this.Controls.Add(this.btnBooks);

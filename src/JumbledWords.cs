@@ -158,10 +158,8 @@ namespace galnerel
             this.btnClose.UseVisualStyleBackColor = true;
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
-            // JumbledWords
+            // JumbledWords: not scaled, as the array places its buttons in pixels
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(1000, 420);
             this.Controls.Add(this.btnClose);
