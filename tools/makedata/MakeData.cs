@@ -45,8 +45,9 @@ namespace galnerel
                     }
                     line = line.Trim();
                     space = line.IndexOf(' ');
-                    string text = line.Substring(space + 1);
-                    string[] words = text.Split(' ');
+                    // A few verses hold a double or trailing space: the words are joined by one.
+                    string[] words = line.Substring(space + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    string text = string.Join(" ", words);
                     record++;
                     writer.Write((byte)book);
                     writer.Write((byte)chapter);
