@@ -493,20 +493,20 @@ namespace galnerel
             }
             
 
-            // This counts the leading searchHits slots that have entries, stopping at the first
-            // null slot.
+            // This counts the searchHits slots that have entries. A word with no hits leaves its
+            // slot null, and the words after it are still counted.
             int blankdictCount = 0;
             for (int d = 0; d < 100; d++)
             {
                 if (searchHits[d] == null)
-                    break;
+                    continue;
                 if (searchHits[d].Count > 0)
                     blankdictCount += 1;
             }
-            // When only one word had hits in any-word mode, the result is that word's own hit
-            // list. This list is already free of duplicates, and the caller receives the same list
-            // object.
-            if (blankdictCount == 1 && !includeAll && searchHits[0].Count > 0)
+            // When only the first word had hits in any-word mode and no phrase was given, the result
+            // is that word's own hit list. This list is already free of duplicates, and the caller
+            // receives the same list object.
+            if (blankdictCount == 1 && !includeAll && !quotes && searchHits[0] != null && searchHits[0].Count > 0)
                 usedList = searchHits[0];
             usedList.Sort();
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
@@ -517,7 +517,7 @@ namespace galnerel
         /// Decrypts the text file to the temp file t$$ in the user data folder. It then reads up to
         /// 31102 records into bStruct[1..] and deletes the temp file. Each record is six bytes
         /// (book, chapter, verse, difficulty, section, section total) followed by a length-prefixed
-        /// string. A read error shows a warning but still returns true.
+        /// string. A read error shows a warning and returns false.
         /// </summary>
         public static bool readIn()
         {
@@ -571,7 +571,8 @@ namespace galnerel
             reader.Close();
             System.IO.File.Delete(sourceFile);
 
-            return true;
+            // i has passed slot 31102 only when every record was read.
+            return i > 31102;
         }
 
         /// <summary>
@@ -615,9 +616,8 @@ namespace galnerel
                 dif++;
                 try
                 {
-                    // i is not reset when a read is retried. A retry after a failed read therefore
-                    // continues from the slot where the failure happened, while the reopened file
-                    // starts again from its first byte.
+                    // A retry reads the reopened file from its first byte, so i starts again at 1.
+                    i = 1;
                     for (int i_1 = 1; i_1 < 31103; i_1++)
                     {
                         bStruct[i].difficulty = reader.ReadByte();
@@ -630,11 +630,13 @@ namespace galnerel
                     try
                     {
                         reader = new System.IO.BinaryReader(System.IO.File.Open(sourceFile, System.IO.FileMode.Open));
-                        continue;
+                        // Reading is retried up to 60 times, as opening is.
+                        if (dif <= 60)
+                            continue;
                     }
                     catch {}
                     System.Windows.Forms.MessageBox.Show("Unable to read from file \r\n" + sourceFile + "\r\nPlease reinstall this application.", "Verses", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    continue;
+                    break;
                 }
                 break;
             }
@@ -646,7 +648,7 @@ namespace galnerel
 
         /// <summary>
         /// Draws random verse indexes until one has the wanted difficulty and is not in
-        /// usedAnswers. Next(1, 31102) gives 1 to 31101. After 2000 draws, usedAnswers is cleared
+        /// usedAnswers. Next(1, 31103) gives 1 to 31102. After 2000 draws, usedAnswers is cleared
         /// and the last drawn index is returned, whatever its difficulty.
         /// </summary>
         public static int correctScrip(int difficulty)
@@ -673,7 +675,7 @@ namespace galnerel
                 }
                 if (c > 2000)
                     break;
-                k = r.Next(1, 31102);
+                k = r.Next(1, 31103);
                 if (bStruct[k].difficulty != difficulty)
                 {
                     firstTime = true;
@@ -706,9 +708,8 @@ namespace galnerel
                     "or set the Difficulty Level to either 1=Easy, 2=Moderate, or 3=Hard.", "Verses");
                 return 0;                    
             }
-            // The saved position is reset if the list has shrunk below it. A position equal to
-            // Count is left as it is.
-            if (Form1.difficultyPlaceholder[difficultyLevel] > Form1.difficultyList[difficultyLevel].Count)
+            // The saved position is reset if the list has shrunk to it or below it.
+            if (Form1.difficultyPlaceholder[difficultyLevel] >= Form1.difficultyList[difficultyLevel].Count)
                 Form1.difficultyPlaceholder[difficultyLevel] = 0;
             int xInt;
             do
@@ -734,7 +735,7 @@ namespace galnerel
         }
 
         /// <summary>
-        /// Fills every slot with random indexes from 1 to 31101. If any slot equals avoidThis or
+        /// Fills every slot with random indexes from 1 to 31102. If any slot equals avoidThis or
         /// holds a "--" verse, the whole array is drawn again. Two slots may hold the same index.
         /// </summary>
         public static void randomScrips(ref int[] intArray, int avoidThis)
@@ -748,7 +749,7 @@ namespace galnerel
                 failed = false;
                 for (int i = 0; i < intArray.Length; i++)
                 {
-                    intArray [i] = r.Next(1, 31102);
+                    intArray [i] = r.Next(1, 31103);
                 }
                 for (int x = 0; x < intArray.Length; x++)
                 {
@@ -808,7 +809,8 @@ namespace galnerel
             catch (System.Exception e)
             {
                 MessageBox.Show("Unable to read from file \r\n" + sourceFile + "\r\nPlease reinstall this application.", "Verses", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-
+                reader.Close();
+                return false;
             }
 
             reader.Close();

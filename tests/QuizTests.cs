@@ -54,6 +54,8 @@ namespace galnerel.Tests
             Assert.Equal(0, Form1.difficultyPlaceholder[3]);
             Assert.NotSame(list, Form1.difficultyList[3]);
             Assert.Equal(list.Count, Form1.difficultyList[3].Count);
+            Form1.difficultyPlaceholder[3] = list.Count;
+            Assert.Equal(Form1.difficultyList[3][0], biblos.getCorrectAnswer(3));
         }
     }
 }

@@ -42,6 +42,9 @@ namespace galnerel.Tests
 
             Assert.Equal(new[] { ProgramFixture.verseAt(62, 4, 8), ProgramFixture.verseAt(62, 4, 16) }, search("\"God is love\"", 0, false));
             Assert.Empty(search("", 0, false));
+            Assert.Equal(new[] { ProgramFixture.verseAt(23, 8, 1), ProgramFixture.verseAt(23, 8, 3), ProgramFixture.verseAt(27, 5, 25), ProgramFixture.verseAt(27, 5, 27) },
+                search("tekel xyzzy mahershalalhashbaz", 0, false));
+            Assert.Empty(search("\"mene xyzzy\"", 0, false));
         }
     }
 }
