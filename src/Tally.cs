@@ -186,6 +186,10 @@ namespace galnerel {
                 lvwColumnSorter.Order = SortOrder.Ascending;
             }
             this.lvScrips.Sort();
+            // Stripes follow the rows' new order.
+            for (int x = 0; x < lvScrips.Items.Count; x++) {
+                lvScrips.Items[x].BackColor = (x % 2 == 0) ? Color.Beige : Color.White;
+            }
         }
 
         private void Tally_Shown(object sender, EventArgs e) {
@@ -248,27 +252,31 @@ namespace galnerel {
                         
             // The file is overwritten, not appended, and rows are written in their current sorted
             // order.
-            StreamWriter sw = new StreamWriter(sFileName, false);
+            StreamWriter sw = null;
             Application.UseWaitCursor = true;
 
             ListView.CheckedListViewItemCollection chkSel = lvScrips.CheckedItems;
             ListView.SelectedIndexCollection sIndex = this.lvScrips.SelectedIndices;
             ListView.ListViewItemCollection lvSel = lvScrips.Items;
             try {
+                sw = new StreamWriter(sFileName, false);
                 foreach (ListViewItem lvi in lvSel) {
                     line = lvi.SubItems[0].Text;                    
                     line = padSpaces(line);
                     line = line + "\t " + lvi.SubItems[1].Text;
                     sw.WriteLine(line);
                 }                
+                sw.Close();
             }
             catch (Exception) {
-                sw.Close();
+                if (sw != null) {
+                    sw.Close();
+                }
                 Application.UseWaitCursor = false;
+                MessageBox.Show("Unable to save the scripture tally to \r\n"+sFileName, "Verses", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             MessageBox.Show("Scripture tally successfully saved to \r\n"+sFileName, "Verses");
-            sw.Close();
             Application.UseWaitCursor = false;
         }
 

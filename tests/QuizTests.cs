@@ -1,5 +1,7 @@
 using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace galnerel.Tests
@@ -37,6 +39,37 @@ namespace galnerel.Tests
             Assert.Equal(answer, Form1.tally.lvScrips.Items[0].Text);
             Assert.Equal(biblos.bStruct[form.correctAnswer].text, Form1.tally.lvScrips.Items[0].SubItems[1].Text);
             form.cbLevel.SelectedIndex = 0;
+
+            string saved = "C:\\" + Form1.userName + "-Tally.Txt";
+            File.Delete(saved);
+            Directory.CreateDirectory(saved);
+            Assert.Equal("Verses", pressSave());
+            Directory.Delete(saved);
+            Assert.Equal("Verses", pressSave());
+            Assert.EndsWith("\t " + Form1.tally.lvScrips.Items[0].SubItems[1].Text, File.ReadAllText(saved).TrimEnd());
+            File.Delete(saved);
+        }
+
+        /// <summary>
+        /// Presses the tally's Save and closes the message it shows, whose title is returned.
+        /// </summary>
+        static string pressSave()
+        {
+            string shown = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (message != null)
+                {
+                    shown = message.Text;
+                    message.Close();
+                }
+            };
+            timer.Start();
+            Form1.tally.Controls.OfType<Button>().First(b => b.Text == "&Save").PerformClick();
+            timer.Stop();
+            return shown;
         }
 
         [Fact]
