@@ -153,6 +153,7 @@ namespace galnerel
 			column = 0;
 			row = 0;
 			total = 0;
+			currentPos = 390;
 			parentForm.tbSelection.Text = strTag;    
 		}
 	} //class

@@ -181,11 +181,12 @@ namespace galnerel
             // references to get.  
 
             GetScrip.selection = selection;
-            // Column and row go back to zero so the next set of buttons is laid out from the top
-            // row.
+            // Column, row and position go back to the start so the next set of buttons is laid out
+            // from the top row's left end.
             column = 0;
             row = 0;
             total = 0;
+            currentPos = 390;
              parentForm.tbSelection.Text = num;
             
 
