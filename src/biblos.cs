@@ -261,22 +261,20 @@ namespace galnerel
         public static ArrayList searchScriptures (string searchList, int limit, ref int occurrences, bool includeAll)
         {
             char[] delim = { ' ', ',' };
-            string[] searchListArray = new string[99];
-            string[] sladTemp = new string[99];
+            string[] searchListArray;
+            string[] sladTemp;
             string tempWordA = "";
             string tempWordB = "";
             bool skip = false;
-            bool assert = false;
+            bool tooManyHits = false;
             int n = 0;
-            int dictCount = -1;
+            int wordIndex = -1;
             ArrayList[] searchHits = new ArrayList[100];
             bool limitByBook = false;
             bool quotes = false;
             string quoteText = "";
             ArrayList usedList = new ArrayList ();
-            int len;
 
-            len = limit;
             int isQuote;
             int isQuoteEnd;
             
@@ -295,7 +293,7 @@ namespace galnerel
                         quotes = false;
                 }
             }
-            if (len > 0)
+            if (limit > 0)
                 limitByBook = true;
 
             // Repeated spaces are collapsed first. Splitting on space and comma then leaves empty
@@ -317,17 +315,17 @@ namespace galnerel
 
             for (int i=0; i<searchListArray.Length; i++)
             {
-                // dictCount is the slot in searchHits for the current search word. It ends as the
-                // index of the last word searched, not as a count.
-                dictCount += 1;
-                if (searchListArray[i] == null || dictCount > 100 || assert)
+                // wordIndex is the slot in searchHits for the current search word. It ends as the
+                // index of the last word searched.
+                wordIndex += 1;
+                if (searchListArray[i] == null || wordIndex > 100 || tooManyHits)
                     break;
                 n = 0;
                 for (int j=0; j <wordArray.Length; j++)
                 {
                     tempWordB = "";
                     skip = false;
-                    if (wordArray[j] == null || wordArray[j].word == null || assert)
+                    if (wordArray[j] == null || wordArray[j].word == null || tooManyHits)
                         break;
                     // Both sides are reduced to lowercase letters. "Lord's" in the query matches
                     // the index word "lords", and "LORD," matches "lord".
@@ -337,43 +335,41 @@ namespace galnerel
                     {
                         for (int k = 0; k < wordArray[j].recordNumList.Count; k++)
                         {
-                            if (assert)
+                            if (tooManyHits)
                                 break;
-                            // isQuoteEnd is reused here to hold the verse index of the current
-                            // hit. It no longer refers to the quote position.
-                            isQuoteEnd = (int) wordArray[j].recordNumList[k];
+                            int hit = (int) wordArray[j].recordNumList[k];
                             skip = false;
                             if (n > 89999)
-                                assert = true;
+                                tooManyHits = true;
                             if (limitByBook)
                             {
-                                if (bStruct [isQuoteEnd].bookNum == len)
+                                if (bStruct [hit].bookNum == limit)
                                 {
                                     occurrences += 1;
                                     // The Contains check stops one verse being added twice for the
                                     // same word when several index words reduce to the same
                                     // letters. occurrences still counts each hit, including
                                     // repeats.
-                                    if (searchHits[dictCount] != null && searchHits[dictCount].Contains(isQuoteEnd))
+                                    if (searchHits[wordIndex] != null && searchHits[wordIndex].Contains(hit))
                                         skip = true;
-                                    if (!skip && bStruct [isQuoteEnd].bookNum == len)
+                                    if (!skip && bStruct [hit].bookNum == limit)
                                     {
-                                        if (searchHits[dictCount] == null)
-                                            searchHits[dictCount] = new ArrayList();
-                                        searchHits[dictCount].Add(isQuoteEnd);
+                                        if (searchHits[wordIndex] == null)
+                                            searchHits[wordIndex] = new ArrayList();
+                                        searchHits[wordIndex].Add(hit);
                                     }
                                 }
                             }
                             else
                             {
                                 occurrences += 1;
-                                if (searchHits[dictCount] != null && searchHits[dictCount].Contains(isQuoteEnd))
+                                if (searchHits[wordIndex] != null && searchHits[wordIndex].Contains(hit))
                                     skip = true;
                                 if (!skip)
                                 {
-                                    if (searchHits[dictCount] == null)
-                                        searchHits[dictCount] = new ArrayList();
-                                    searchHits[dictCount].Add(isQuoteEnd);
+                                    if (searchHits[wordIndex] == null)
+                                        searchHits[wordIndex] = new ArrayList();
+                                    searchHits[wordIndex].Add(hit);
                                 }
                             }
                         }
@@ -382,14 +378,14 @@ namespace galnerel
             }
             if (!includeAll)
             {
-                for (int h = 0; h <= dictCount; h++)
+                for (int h = 0; h <= wordIndex; h++)
                 {
                     if (searchHits[h] != null)
                     {
-                        foreach (int threeWord in searchHits[h])
+                        foreach (int verse in searchHits[h])
                         {
-                            if (!usedList.Contains(threeWord))
-                                usedList.Add(threeWord);
+                            if (!usedList.Contains(verse))
+                                usedList.Add(verse);
                         }
                     }
                 }
@@ -399,52 +395,52 @@ namespace galnerel
                 // For two or more words, a verse from list l is kept only if lists l+1, l+2 and so
                 // on up to the last word also contain it. This reaches at most six words. A verse
                 // can be added once for each starting list it passes from.
-                if (dictCount > 0)
+                if (wordIndex > 0)
                 {
-                    for (int b = 0; b <= dictCount; b++)
+                    for (int b = 0; b <= wordIndex; b++)
                     {
                         if (searchHits[b] != null)
                             searchHits[b].Sort();
                     }
-                    for (int l = 0; l <= dictCount; l++)
+                    for (int l = 0; l <= wordIndex; l++)
                     {
                         if (searchHits[l] != null)
                         {
-                            foreach (int firstWord in searchHits[l])
+                            foreach (int verse in searchHits[l])
                             {
-                                if (searchHits[l + 1] != null && searchHits[l + 1].Contains(firstWord))
+                                if (searchHits[l + 1] != null && searchHits[l + 1].Contains(verse))
                                 {
-                                    if (dictCount > 1)
+                                    if (wordIndex > 1)
                                     {
-                                        if (searchHits[l + 2] != null && searchHits[l + 2].Contains(firstWord))
+                                        if (searchHits[l + 2] != null && searchHits[l + 2].Contains(verse))
                                         {
-                                            if (dictCount > 2)
+                                            if (wordIndex > 2)
                                             {
-                                                if (searchHits[l + 3] != null && searchHits[l + 3].Contains(firstWord))
+                                                if (searchHits[l + 3] != null && searchHits[l + 3].Contains(verse))
                                                 {
-                                                    if (dictCount > 3)
+                                                    if (wordIndex > 3)
                                                     {
-                                                        if (searchHits[l + 4] != null && searchHits[l + 4].Contains(firstWord))
+                                                        if (searchHits[l + 4] != null && searchHits[l + 4].Contains(verse))
                                                         {
-                                                            if (dictCount > 4)
+                                                            if (wordIndex > 4)
                                                             {
-                                                                if (searchHits[l + 5] != null && searchHits[l + 5].Contains(firstWord))
-                                                                    usedList.Add(firstWord);
+                                                                if (searchHits[l + 5] != null && searchHits[l + 5].Contains(verse))
+                                                                    usedList.Add(verse);
                                                             }
                                                             else
-                                                                usedList.Add(firstWord);
+                                                                usedList.Add(verse);
                                                         }
                                                     }
                                                     else
-                                                        usedList.Add(firstWord);
+                                                        usedList.Add(verse);
                                                 }
                                             }
                                             else
-                                                usedList.Add(firstWord);
+                                                usedList.Add(verse);
                                         }
                                     }
                                     else
-                                        usedList.Add(firstWord);
+                                        usedList.Add(verse);
                                 }
                             }
                         }
@@ -454,18 +450,18 @@ namespace galnerel
                 {
                     // This branch handles one search word. The sort runs inside the outer loop,
                     // but with a single word it runs only once.
-                    for (int h = 0; h <= dictCount; h++)
+                    for (int h = 0; h <= wordIndex; h++)
                     {
-                        for (int n1 = 0; n1 <= dictCount; n1++)
+                        for (int n1 = 0; n1 <= wordIndex; n1++)
                         {
                             if (searchHits[n1] != null)
                                 searchHits[n1].Sort();
                         }
                         if (searchHits[h] != null)
                         {
-                            foreach (int threeWord in searchHits[h])
+                            foreach (int verse in searchHits[h])
                             {
-                                usedList.Add(threeWord);
+                                usedList.Add(verse);
                             }
                         }
                     }
@@ -481,9 +477,7 @@ namespace galnerel
                 foreach (int quotVerse in usedList)
                 {
                     tempWordA = mulchSentence(bStruct [quotVerse].text);
-                    if (tempWordA.Contains(quoteText.ToLower()) || bStruct [quotVerse].text.ToLower().Contains(quoteText.ToLower()))
-                        isQuoteEnd = 0; // do nothing
-                    else
+                    if (!tempWordA.Contains(quoteText.ToLower()) && !bStruct [quotVerse].text.ToLower().Contains(quoteText.ToLower()))
                         tempList.Add(quotVerse);
                 }
                 foreach (int verseToRemove in tempList)
@@ -495,18 +489,18 @@ namespace galnerel
 
             // This counts the searchHits slots that have entries. A word with no hits leaves its
             // slot null, and the words after it are still counted.
-            int blankdictCount = 0;
+            int wordsWithHits = 0;
             for (int d = 0; d < 100; d++)
             {
                 if (searchHits[d] == null)
                     continue;
                 if (searchHits[d].Count > 0)
-                    blankdictCount += 1;
+                    wordsWithHits += 1;
             }
             // When only the first word had hits in any-word mode and no phrase was given, the result
             // is that word's own hit list. This list is already free of duplicates, and the caller
             // receives the same list object.
-            if (blankdictCount == 1 && !includeAll && !quotes && searchHits[0] != null && searchHits[0].Count > 0)
+            if (wordsWithHits == 1 && !includeAll && !quotes && searchHits[0] != null && searchHits[0].Count > 0)
                 usedList = searchHits[0];
             usedList.Sort();
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
@@ -823,22 +817,22 @@ namespace galnerel
         /// </summary>
         static string trimWhiteSpace (string line)
         {
-            bool icedTea = false;
-            string sweetTea = "";
+            bool lastWasSpace = false;
+            string output = "";
             for (int i = 0; i < line.Length; i++)
             {
-                if (line[i] == ' ' && !icedTea)
+                if (line[i] == ' ' && !lastWasSpace)
                 {
-                    sweetTea += line[i];
-                    icedTea = true;
+                    output += line[i];
+                    lastWasSpace = true;
                 }
-                if (line[i] != ' ' || !icedTea)
+                if (line[i] != ' ' || !lastWasSpace)
                 {
-                    sweetTea += line[i];
-                    icedTea = false;
+                    output += line[i];
+                    lastWasSpace = false;
                 }
             }
-            return sweetTea;
+            return output;
         }
 
         /// <summary>
