@@ -519,8 +519,6 @@ namespace galnerel
             System.IO.BinaryReader reader = null;
             string k = "ENCRYPTION_KEY_PLACEHOLDER";
 
-            System.IO.MemoryStream myMemory = new System.IO.MemoryStream();
-
             string sourceFile = Form1.applicationPath + "bible.mb";
             string tempFile = Form1.userDataPath + "t$$";
             CryptoScript.DecryptFile(sourceFile, tempFile, k);
@@ -539,9 +537,9 @@ namespace galnerel
 
             try
             {
-                // i is the bStruct slot and i_1 only bounds the loop. Both move in step from 1,
+                // i is the bStruct slot and record only bounds the loop. Both move in step from 1,
                 // and the break stops the loop after slot 31102.
-                for (int i_1 = 1; i_1 < 31103; i_1++)
+                for (int record = 1; record < 31103; record++)
                 {
                     bStruct[i] = new BStruct();
                     bStruct[i].bookNum = reader.ReadByte();
@@ -612,7 +610,7 @@ namespace galnerel
                 {
                     // A retry reads the reopened file from its first byte, so i starts again at 1.
                     i = 1;
-                    for (int i_1 = 1; i_1 < 31103; i_1++)
+                    for (int record = 1; record < 31103; record++)
                     {
                         bStruct[i].difficulty = reader.ReadByte();
                         i += 1;
@@ -650,15 +648,15 @@ namespace galnerel
             // The Random seed comes from the clock. The short sleep keeps two calls in quick
             // succession from getting the same seed.
             System.Threading.Thread.Sleep(50);
-            bool firstTime = true;
+            bool drawAgain = true;
             int k = 0;
             int c = 0;
             int tim = (int) DateTime.Now.Ticks;
             Random r = new Random(tim);
 
-            while (firstTime)
+            while (drawAgain)
             {
-                firstTime = false;
+                drawAgain = false;
                 c += 1;
                 if (c > 2000)
                 {
@@ -667,17 +665,15 @@ namespace galnerel
                     c = 1900;
                     break;
                 }
-                if (c > 2000)
-                    break;
                 k = r.Next(1, 31103);
                 if (bStruct[k].difficulty != difficulty)
                 {
-                    firstTime = true;
+                    drawAgain = true;
                     continue;
                 }
                 if (usedAnswers.Contains(k))
                 {
-                    firstTime = true;
+                    drawAgain = true;
                     continue;
                 }
             }
@@ -763,9 +759,9 @@ namespace galnerel
         /// </summary>
         private bool readIdx()
         {
-            int ppos;
+            int verseCount;
             int ccount = 0;
-            int bpos;
+            int verse;
             System.IO.BinaryReader reader = null; 
             string sourceFile = Form1.userDataPath + "t$$";
 
@@ -788,14 +784,14 @@ namespace galnerel
                 {
                     wordArray[ccount] = new WordArray();
                     wordArray[ccount].word = reader.ReadString();
-                    ppos = reader.ReadInt32();
-                    ppos = reader.ReadInt32();
-                    for (int c = 0; c < ppos; c++)
+                    reader.ReadInt32();
+                    verseCount = reader.ReadInt32();
+                    for (int c = 0; c < verseCount; c++)
                     {
-                        bpos = reader.ReadInt32();
+                        verse = reader.ReadInt32();
                         if (wordArray[ccount].recordNumList == null)
                             wordArray[ccount].recordNumList = new ArrayList();
-                        wordArray[ccount].recordNumList.Add(bpos);
+                        wordArray[ccount].recordNumList.Add(verse);
                     }
                     ccount += 1;
                 }
@@ -862,7 +858,6 @@ namespace galnerel
                         mul = Convert.ToInt32(sentence[i]);
                         if ((mul > 96 && mul < 123) || (mul > 64 && mul < 91))
                         {
-                            mul = 0; // do nothing
                             output += sentence[i];
                         }
                     }
@@ -889,7 +884,6 @@ namespace galnerel
                     mul = Convert.ToInt32(word[i]);
                     if ((mul > 96 && mul < 123) || (mul > 64 && mul < 91))
                     {
-                        mul = 0; // do nothing
                         output += word[i];
                     }
                 }
@@ -926,8 +920,7 @@ namespace galnerel
         /// </summary>
         void countVerses()
         {
-            int bookAt = 0;
-            int lastBoook = 0;
+            int lastBook = 0;
             int x = 1;
             
             int lastChapt = 1;
@@ -936,35 +929,34 @@ namespace galnerel
 
             for (int i = 1; i < 31103; i++)
             {
-                int i_1 = bStruct[i].bookNum;
-                if (i_1 != x || i == 31102)
+                if (bStruct[i].bookNum != x || i == 31102)
                 {
-                    if (bookList[lastBoook].numVerses == null)
-                        bookList[lastBoook].numVerses = new int[bookList[lastBoook].numChapters + 1];
-                    bookList[lastBoook].numVerses[lastChapt] = lastVerNum;
+                    if (bookList[lastBook].numVerses == null)
+                        bookList[lastBook].numVerses = new int[bookList[lastBook].numChapters + 1];
+                    bookList[lastBook].numVerses[lastChapt] = lastVerNum;
                     lastChapt = 1;
                     x = x + 1;
                 }
-                i_1 = bStruct[i].chapterNum;
+                int chapterNum = bStruct[i].chapterNum;
                 // Once x has passed book 66, the next chapter change closes Revelation's last
                 // chapter and ends the scan.
-                if (i_1 != lastChapt && x == 67) // not a new book, but finished last book, i.e., Rev
+                if (chapterNum != lastChapt && x == 67) // not a new book, but finished last book, i.e., Rev
                 {
                     if (bookList[66].numVerses == null)
                         bookList[66].numVerses = new int[bookList[66].numChapters + 1];
                     bookList[66].numVerses[lastChaptNum] = lastVerNum + 1;
                     break;
                 }
-                else if (i_1 != lastChapt && x < 67) // not a new book, finished chap
+                else if (chapterNum != lastChapt && x < 67) // not a new book, finished chap
                 {
                     if (bookList[x].numVerses == null)
                         bookList[x].numVerses = new int[bookList[x].numChapters + 1];
                     bookList[x].numVerses[lastChapt] = lastVerNum;
-                    lastChapt = i_1;
+                    lastChapt = chapterNum;
                 }
-                lastBoook = bStruct[i].bookNum;
+                lastBook = bStruct[i].bookNum;
                 lastChaptNum = bStruct[i].chapterNum;
-                lastVerNum = (int) bStruct[i].verseNum; // where last verse before new chap/book belongs to old chap/book
+                lastVerNum = bStruct[i].verseNum; // where last verse before new chap/book belongs to old chap/book
             }
             // totalVerses is added to, never reset, so it is only correct if the constructor runs
             // once.
