@@ -70,7 +70,7 @@ namespace galnerel
             string fileName = Form1.applicationPath + "userMod-" + Form1.userName + ".midx";
             using (FileStream file = File.Create(fileName))
             {
-                for (int i = 1; i < 31103; i++)
+                for (int i = 1; i < biblos.bStruct.Length; i++)
                     file.WriteByte(biblos.bStruct[i].difficulty);
             }
             lblStatus.Text = "Difficulty levels saved to " + fileName;

@@ -73,7 +73,7 @@ namespace galnerel
         public static void newDifficultyList(int level)
         {
             ArrayList verses = new ArrayList();
-            for (int i = 1; i < 31103; i++)
+            for (int i = 1; i < biblos.bStruct.Length; i++)
             {
                 if (biblos.bStruct[i].difficulty == level)
                     verses.Add(i);
@@ -127,7 +127,7 @@ namespace galnerel
             pbResult.Image = null;
             tbVerse.Text = "";
             correctAnswer = biblos.getCorrectAnswer(biblos.difficulty);
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < btnChoices.Length; i++)
                 btnChoices[i].Enabled = false;
             if (correctAnswer == 0)
                 return;
@@ -138,7 +138,7 @@ namespace galnerel
             foreach (int verse in wrongAnswers)
                 choices.Add(scripRef(verse));
             choices = shuffle(choices);
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < btnChoices.Length; i++)
             {
                 btnChoices[i].Text = (string)choices[i];
                 btnChoices[i].Enabled = true;
@@ -158,7 +158,7 @@ namespace galnerel
                 lblResult.Text = "Wrong. The answer is " + scripRef(correctAnswer) + ".";
                 pbResult.Image = Properties.Resources.wrong;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < btnChoices.Length; i++)
                 btnChoices[i].Enabled = false;
             tallyVerse(correctAnswer);
         }
@@ -327,7 +327,7 @@ namespace galnerel
             // 
             // btnChoices: two columns of three
             // 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < btnChoices.Length; i++)
             {
                 this.btnChoices[i] = new System.Windows.Forms.Button();
                 this.btnChoices[i].Font = new System.Drawing.Font("Verdana", 9.75F);

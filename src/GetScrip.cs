@@ -76,7 +76,7 @@ namespace galnerel
             }
             else
             {
-                for (int i = 1; i < 31103; i++)
+                for (int i = 1; i < biblos.bStruct.Length; i++)
                 {
                     if (biblos.bStruct[i].bookNum == book && biblos.bStruct[i].chapterNum == chapter && biblos.bStruct[i].verseNum == selection)
                     {

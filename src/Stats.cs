@@ -19,7 +19,7 @@ namespace galnerel
         {
             InitializeComponent();
             int[] levelCount = new int[10];
-            for (int i = 1; i < 31103; i++)
+            for (int i = 1; i < biblos.bStruct.Length; i++)
                 levelCount[biblos.bStruct[i].difficulty]++;
             string text = "Total verses: " + biblos.totalVerses + "\r\n";
             for (int level = 1; level < 10; level++)

@@ -24,8 +24,8 @@ namespace galnerel
             public int[] numVerses;
         }
         /// <summary>
-        /// Size 31103 is the 31102 verse records plus the unused slot 0. Every loop below that runs
-        /// i from 1 to below 31103 depends on this size.
+        /// Size 31103 is the 31102 verse records plus the unused slot 0. The loops over the verses
+        /// run i from 1 to below bStruct.Length.
         /// </summary>
         public static biblos.BStruct[] bStruct = new biblos.BStruct[31103];
         public class BStruct
@@ -101,7 +101,7 @@ namespace galnerel
             // Slot 0 is never read from the file. Creating it here means code that touches
             // bStruct[0] gets an empty record rather than null.
             bStruct[0] = new BStruct();
-            for (int i = 0; i < 67; i++) 
+            for (int i = 0; i < bookList.Length; i++) 
             {
                 bookList[i] = new BookList();
                 bookList[i].bookNum = i;
@@ -490,7 +490,7 @@ namespace galnerel
             // This counts the searchHits slots that have entries. A word with no hits leaves its
             // slot null, and the words after it are still counted.
             int wordsWithHits = 0;
-            for (int d = 0; d < 100; d++)
+            for (int d = 0; d < searchHits.Length; d++)
             {
                 if (searchHits[d] == null)
                     continue;
@@ -539,7 +539,7 @@ namespace galnerel
             {
                 // i is the bStruct slot and record only bounds the loop. Both move in step from 1,
                 // and the break stops the loop after slot 31102.
-                for (int record = 1; record < 31103; record++)
+                for (int record = 1; record < bStruct.Length; record++)
                 {
                     bStruct[i] = new BStruct();
                     bStruct[i].bookNum = reader.ReadByte();
@@ -610,7 +610,7 @@ namespace galnerel
                 {
                     // A retry reads the reopened file from its first byte, so i starts again at 1.
                     i = 1;
-                    for (int record = 1; record < 31103; record++)
+                    for (int record = 1; record < bStruct.Length; record++)
                     {
                         bStruct[i].difficulty = reader.ReadByte();
                         i += 1;
@@ -640,7 +640,7 @@ namespace galnerel
 
         /// <summary>
         /// Draws random verse indexes until one has the wanted difficulty and is not in
-        /// usedAnswers. Next(1, 31103) gives 1 to 31102. After 2000 draws, usedAnswers is cleared
+        /// usedAnswers. Next(1, bStruct.Length) gives 1 to 31102. After 2000 draws, usedAnswers is cleared
         /// and the last drawn index is returned, whatever its difficulty.
         /// </summary>
         public static int correctScrip(int difficulty)
@@ -665,7 +665,7 @@ namespace galnerel
                     c = 1900;
                     break;
                 }
-                k = r.Next(1, 31103);
+                k = r.Next(1, bStruct.Length);
                 if (bStruct[k].difficulty != difficulty)
                 {
                     drawAgain = true;
@@ -739,7 +739,7 @@ namespace galnerel
                 failed = false;
                 for (int i = 0; i < intArray.Length; i++)
                 {
-                    intArray [i] = r.Next(1, 31103);
+                    intArray [i] = r.Next(1, bStruct.Length);
                 }
                 for (int x = 0; x < intArray.Length; x++)
                 {
@@ -902,7 +902,7 @@ namespace galnerel
             int z = 1;
             int chapHigh = 0;
 
-            for (int i = 1; i < 31103; i++)
+            for (int i = 1; i < bStruct.Length; i++)
             {
                 testBookNum = bStruct[i].bookNum;
                 if (testBookNum != z || i == 31102)
@@ -927,7 +927,7 @@ namespace galnerel
             int lastChaptNum = 0;
             int lastVerNum = 0;
 
-            for (int i = 1; i < 31103; i++)
+            for (int i = 1; i < bStruct.Length; i++)
             {
                 if (bStruct[i].bookNum != x || i == 31102)
                 {
@@ -940,14 +940,14 @@ namespace galnerel
                 int chapterNum = bStruct[i].chapterNum;
                 // Once x has passed book 66, the next chapter change closes Revelation's last
                 // chapter and ends the scan.
-                if (chapterNum != lastChapt && x == 67) // not a new book, but finished last book, i.e., Rev
+                if (chapterNum != lastChapt && x == bookList.Length) // not a new book, but finished last book, i.e., Rev
                 {
                     if (bookList[66].numVerses == null)
                         bookList[66].numVerses = new int[bookList[66].numChapters + 1];
                     bookList[66].numVerses[lastChaptNum] = lastVerNum + 1;
                     break;
                 }
-                else if (chapterNum != lastChapt && x < 67) // not a new book, finished chap
+                else if (chapterNum != lastChapt && x < bookList.Length) // not a new book, finished chap
                 {
                     if (bookList[x].numVerses == null)
                         bookList[x].numVerses = new int[bookList[x].numChapters + 1];
