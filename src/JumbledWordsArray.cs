@@ -118,22 +118,17 @@ namespace galnerel
 		{
 			if(JumbledWords.answerComplete)
 				return;
-			int tag = (int)((Button) sender).Tag;
-			string strSender = sender.ToString();
-			int index = strSender.IndexOf(':');
-			// Button.ToString() gives "System.Windows.Forms.Button, Text: " (35 characters)
-			// followed by the text, so this pulls out just the button's word.
-			string strBookName = strSender.Substring(35,strSender.Length - index - 2);
+			string word = ((Button) sender).Text;
 			string strTag = ((Button) sender).Tag.ToString();
 			bool ok = false;
 
 			// Once every word has been picked there is no next word to compare.
 			if ((JumbledWords.wordSoFar + 1) >= JumbledWords.wordArraySequenced.Count)
 				return;
-			String strCurrentButtonName = JumbledWords.wordArraySequenced[JumbledWords.wordSoFar + 1].ToString().ToUpper();
+			String expectedWord = JumbledWords.wordArraySequenced[JumbledWords.wordSoFar + 1].ToString().ToUpper();
 			// The expected word is upper-cased and the comparison is case-sensitive, so button
 			// text must already be upper case to match.
-			if (strCurrentButtonName == strBookName)
+			if (expectedWord == word)
 			{
 				ok = true;
 			}

@@ -116,15 +116,15 @@ namespace galnerel
         /// </summary>
         private string mulchWord(string word)
         {
-            string ret5 = "";
+            string output = "";
             for (int i = 0; i < word.Length; i++)
             {
                 if (word[i] != ',')
                 {
-                    ret5 += word[i];
+                    output += word[i];
                 }
             }
-            return ret5;
+            return output;
         }
     }
 }

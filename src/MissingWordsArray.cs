@@ -50,7 +50,7 @@ namespace galnerel
         {
             // create a new button
             total += 1;
-            int l1 = 0;
+            int intLength = 0;
 
             System.Windows.Forms.Button MissingBtn = new System.Windows.Forms.Button();
             List.Add(MissingBtn);
@@ -63,9 +63,9 @@ namespace galnerel
                 currentPos = 390;
 
             }
-            // A 5-letter word gives l1 = 70, a width of 94, and moves the next button right by 96,
+            // A 5-letter word gives intLength = 70, a width of 94, and moves the next button right by 96,
             // leaving a 2-pixel gap.
-            l1 = word.Length * 14;
+            intLength = word.Length * 14;
 
 
 
@@ -76,14 +76,14 @@ namespace galnerel
             MissingBtn.Top = 50 + (2 * (row * 28));
             MissingBtn.Left = currentPos;
             MissingBtn.Height = 28;
-            MissingBtn.Width = 24 + l1;
+            MissingBtn.Width = 24 + intLength;
             // Count is read after List.Add, so tags are 1-based: the first button gets 1.
             // ClickHandler subtracts one to index wordArray.
             MissingBtn.Tag = Count;
             MissingBtn.Text = word;
             MissingBtn.Click += new EventHandler(ClickHandler);
             column += 1;
-            currentPos += 26 + l1;
+            currentPos += 26 + intLength;
             if (currentPos > maxPos)
             {
                 maxPos = currentPos;
@@ -148,20 +148,18 @@ namespace galnerel
 
         public void ClickHandler(object sender, EventArgs e)
         {
-            int sel;
             bool enable = false;
             string num = ((Button)sender).Tag.ToString();
             selection = Convert.ToInt32(num);
-            sel = selection;
             // A missing value of -1 marks a word that fills no gap, so enable stays false and the
             // button turns red. The scan stops at the first verse entry with a null word.
-            if (MissingWords.wordArray[sel-1].missing != (-1))
+            if (MissingWords.wordArray[selection-1].missing != (-1))
 
                 for (int i = 0; i < MissingWords.verseText.Length; i++)
                 {
                     if (MissingWords.verseText[i].word == null)
                         break;
-                    if (MissingWords.verseText[i].missing == MissingWords.wordArray[sel-1].missing)
+                    if (MissingWords.verseText[i].missing == MissingWords.wordArray[selection-1].missing)
                         enable = true;
                   }
             

@@ -255,12 +255,9 @@ namespace galnerel {
             StreamWriter sw = null;
             Application.UseWaitCursor = true;
 
-            ListView.CheckedListViewItemCollection chkSel = lvScrips.CheckedItems;
-            ListView.SelectedIndexCollection sIndex = this.lvScrips.SelectedIndices;
-            ListView.ListViewItemCollection lvSel = lvScrips.Items;
             try {
                 sw = new StreamWriter(sFileName, false);
-                foreach (ListViewItem lvi in lvSel) {
+                foreach (ListViewItem lvi in lvScrips.Items) {
                     line = lvi.SubItems[0].Text;                    
                     line = padSpaces(line);
                     line = line + "\t " + lvi.SubItems[1].Text;
